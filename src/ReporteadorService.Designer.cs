@@ -1,0 +1,23 @@
+namespace cortePrueba
+{
+    partial class ReporteadorService
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.CanPauseAndContinue = true;
+            this.CanShutdown = true;
+            this.ServiceName = "ReporteadorService";
+        }
+    }
+}
