@@ -97,7 +97,7 @@ namespace cortePrueba
         {
             try
             {
-                string connectionCORT = "datasource=203.0.113.10;port=3306;username=DB_USER_PLACEHOLDER;password=DB_PASSWORD_PLACEHOLDER";
+                string connectionCORT = System.Configuration.ConfigurationManager.AppSettings["connectionCORT"];
                 string selectCORT = ("select CORTE, FECHA_CORTE from SIDER.NEGOCIO where PC = @pc;");
                 MySqlConnection conn = new MySqlConnection(connectionCORT);
                 MySqlCommand cmd = new MySqlCommand(selectCORT, conn);
@@ -359,8 +359,8 @@ namespace cortePrueba
                                 // PAGO_PROVS is sent as the literal '0'. The amounts are sent as
                                 // current-culture strings, and the date as yyyy-MM-dd.
                                 string query = ("INSERT INTO " + baseBD + ".CORTE(PC, FECHA, USUARIO, CANT_INICIAL, ENTRADA_EFECT, SALIDA_EFECT, ABONO_CLIE, DEVOL, PAGO_PROVS, TOTAL_CAJA, UTILIDAD) VALUES(@pc, @fecha, @usuario, @cantInicial, @entrada, @salida, @abono, @devs, '0', @totalCaja, @utilidad);");
-                                MySqlConnection conn = new MySqlConnection(connection);
-                                MySqlCommand cmp = new MySqlCommand(query, conn);
+                                MySqlConnection connSUB = new MySqlConnection(connection);
+                                MySqlCommand cmp = new MySqlCommand(query, connSUB);
                                 cmp.Parameters.AddWithValue("@pc", pc.Trim());
                                 cmp.Parameters.AddWithValue("@fecha", fechasubida);
                                 cmp.Parameters.AddWithValue("@usuario", cajeros[i].ToString());
@@ -371,9 +371,9 @@ namespace cortePrueba
                                 cmp.Parameters.AddWithValue("@devs", devs.ToString());
                                 cmp.Parameters.AddWithValue("@totalCaja", totalCaja.ToString());
                                 cmp.Parameters.AddWithValue("@utilidad", utilidad.ToString());
-                                conn.Open();
+                                connSUB.Open();
                                 cmp.ExecuteReader();
-                                conn.Close();
+                                connSUB.Close();
                                 DateTime fechaDT = DateTime.Now;
                                 WriteToFile("Subido a las: " + fechaDT.ToString());
                             }
