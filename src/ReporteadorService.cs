@@ -12,8 +12,8 @@ namespace cortePrueba
     public partial class ReporteadorService : ServiceBase
     {
         /// <summary>
-        /// System.Timers.Timer raises Elapsed on a thread-pool thread. OnElapsedTime pauses it only
-        /// while a closing is being processed.
+        /// System.Timers.Timer raises Elapsed on a thread-pool thread. AutoReset is off, so each tick
+        /// fires once and OnElapsedTime starts the timer again when it ends: ticks never overlap.
         /// </summary>
         Timer timer = new Timer();
         /// <summary>
@@ -76,9 +76,10 @@ namespace cortePrueba
             usuarioDB = siderDatos[1].Split(new Char[] { '=' })[1];
             passwordBD = siderDatos[2].Split(new Char[] { '=' })[1];
             baseBD = siderDatos[3].Split(new Char[] { '=' })[1];
-            // The handler is attached once here; each tick stops and restarts the timer itself.
+            // The handler is attached once here; each tick restarts the timer itself when it ends.
             timer.Elapsed += new System.Timers.ElapsedEventHandler(this.OnElapsedTime);
             timer.Interval = 1000;
+            timer.AutoReset = false;
             timer.Enabled = true;
             RutaDatos.Close();
         }
@@ -120,7 +121,7 @@ namespace cortePrueba
                         // adding duplicates. This removes rows for every date of the PC, not only
                         // the closing date.
                         string queryDEL = ("DELETE from " + baseBD + ".CORTE where PC = @pc;");
-                        MySqlConnection connDEL = new MySqlConnection(connectionDEL);
+                        using MySqlConnection connDEL = new MySqlConnection(connectionDEL);
                         MySqlCommand cmdDEL = new MySqlCommand(queryDEL, connDEL);
                         cmdDEL.Parameters.AddWithValue("@pc", pc);
                         connDEL.Open();
@@ -155,8 +156,8 @@ namespace cortePrueba
                     // row gets yyyy-MM-dd.
                     string fechabase = dateIni.ToString("MM/dd/yyyy");
                     string fechasubida = dateIni.ToString("yyyy-MM-dd");
-                    // Stopped so no further tick fires during the local reads and uploads. It is
-                    // started again at the end of the handler.
+                    // With AutoReset off the timer is already stopped here, so no further tick fires
+                    // during the local reads and uploads. It is started again at the end of the handler.
                     timer.Stop();
                     try
                     {
@@ -168,7 +169,7 @@ namespace cortePrueba
                         {
                             rutaDB = "User=SYSDBA;" + "Password=masterkey;" + "Database=C:/Program Files (x86)/Obrarex - Punto Venta/tsv.fdb;" + "DataSource=localhost;" + "Port=3050;" + "Dialect=3;" + "Charset=NONE;" + "Role=;" + "Connection lifetime=15;" + "Pooling=true;" + "MinPoolSize=0;" + "MaxPoolSize=50;" + "Packet Size=8192;" + "ServerType = 0; ";
                         }
-                        FbConnection RutaDatos = new FbConnection(rutaDB);
+                        using FbConnection RutaDatos = new FbConnection(rutaDB);
                         RutaDatos.Open();
                         // The count sizes the cashier array below. The sizing relies on this query
                         // and the list query using the same date filter.
@@ -359,7 +360,7 @@ namespace cortePrueba
                                 // PAGO_PROVS is sent as the literal '0'. The amounts are sent as
                                 // current-culture strings, and the date as yyyy-MM-dd.
                                 string query = ("INSERT INTO " + baseBD + ".CORTE(PC, FECHA, USUARIO, CANT_INICIAL, ENTRADA_EFECT, SALIDA_EFECT, ABONO_CLIE, DEVOL, PAGO_PROVS, TOTAL_CAJA, UTILIDAD) VALUES(@pc, @fecha, @usuario, @cantInicial, @entrada, @salida, @abono, @devs, '0', @totalCaja, @utilidad);");
-                                MySqlConnection connSUB = new MySqlConnection(connection);
+                                using MySqlConnection connSUB = new MySqlConnection(connection);
                                 MySqlCommand cmp = new MySqlCommand(query, connSUB);
                                 cmp.Parameters.AddWithValue("@pc", pc.Trim());
                                 cmp.Parameters.AddWithValue("@fecha", fechasubida);
@@ -400,8 +401,8 @@ namespace cortePrueba
                 WriteToFile("Error de MYSQL: " + ex.Message.ToString());
             }
 
-            // Reached after success and after logged errors. Starting a timer that was never
-            // stopped has no effect.
+            // Reached after success and after logged errors, so the next tick fires one second
+            // after this one ends.
             timer.Start();
         }
 
