@@ -194,7 +194,7 @@ namespace cortePrueba
                         {
                             WriteToFile("i: " + i.ToString());
                             cajeros[i] = CajerosQueryReader[0].ToString();
-                            WriteToFile("Cajeros[" + i + "]: " + cajeros[i].ToString());
+                            WriteToFile("Cajeros[" + i + "]: " + cajeros[i]);
                             cant_inicial = entrada = salida = abono = devs = ventasTotales = ventasCredito = utilidad = totalCaja = 0;
 
                             string SELECTCINIC = ("SELECT SUM(CANTIDAD) FROM CANT_INICIAL WHERE FECHA = '" + fechabase + "' AND CAJERO = @cajero;");
@@ -364,7 +364,7 @@ namespace cortePrueba
                                 MySqlCommand cmdSUB = new MySqlCommand(query, connSUB);
                                 cmdSUB.Parameters.AddWithValue("@pc", pc.Trim());
                                 cmdSUB.Parameters.AddWithValue("@fecha", fechasubida);
-                                cmdSUB.Parameters.AddWithValue("@usuario", cajeros[i].ToString());
+                                cmdSUB.Parameters.AddWithValue("@usuario", cajeros[i]);
                                 cmdSUB.Parameters.AddWithValue("@cantInicial", cant_inicial.ToString());
                                 cmdSUB.Parameters.AddWithValue("@entrada", entrada.ToString());
                                 cmdSUB.Parameters.AddWithValue("@salida", salida.ToString());
@@ -375,12 +375,11 @@ namespace cortePrueba
                                 connSUB.Open();
                                 cmdSUB.ExecuteReader();
                                 connSUB.Close();
-                                DateTime fechaDT = DateTime.Now;
-                                WriteToFile("Subido a las: " + fechaDT.ToString());
+                                WriteToFile("Subido a las: " + DateTime.Now);
                             }
                             catch (Exception ex)
                             {
-                                WriteToFile("Error de subida: " + ex.Message.ToString());
+                                WriteToFile("Error de subida: " + ex.Message);
                             }
                             // The index advances even after a failed upload, keeping cajeros[i]
                             // matched to the reader row.
@@ -392,13 +391,13 @@ namespace cortePrueba
                     {
                         // A local read error ends the run for the remaining cashiers. The next
                         // tick retries, because the flag is still set.
-                        WriteToFile("Error de FIREBIRD: " + ex.Message.ToString());
+                        WriteToFile("Error de FIREBIRD: " + ex.Message);
                     }
                 }
             }
             catch (Exception ex)
             {
-                WriteToFile("Error de MYSQL: " + ex.Message.ToString());
+                WriteToFile("Error de MYSQL: " + ex.Message);
             }
 
             // Reached after success and after logged errors, so the next tick fires one second
