@@ -148,8 +148,7 @@ namespace cortePrueba
                     cajeros = null;
 
                     // The first ten characters of FECHA_CORTE are taken as dd/MM/yyyy and split on
-                    // '/'. Text in another layout throws here and is logged as a
-                    // Firebird-unrelated MySQL error by the outer catch.
+                    // '/'. Text in another layout throws here, and the outer catch logs it as "Error de MYSQL".
                     string[] dIni = dGetPC.Rows[0]["FECHA_CORTE"].ToString().Substring(0, 10).Split(new Char[] { '/' });
                     DateTime dateIni = new DateTime(Int32.Parse(dIni[2]), Int32.Parse(dIni[1]), Int32.Parse(dIni[0]));
                     // Local queries compare FECHA against an MM/dd/yyyy literal, while the cloud
