@@ -12,8 +12,9 @@ namespace cortePrueba
     public partial class ReporteadorService : ServiceBase
     {
         /// <summary>
-        /// System.Timers.Timer raises Elapsed on a thread-pool thread. AutoReset is off, so each tick
-        /// fires once and OnElapsedTime starts the timer again when it ends: ticks never overlap.
+        /// System.Timers.Timer raises Elapsed on a thread-pool thread. AutoReset is off, so each
+        /// tick fires once and OnElapsedTime starts the timer again when it ends: ticks never
+        /// overlap.
         /// </summary>
         Timer timer = new Timer();
         /// <summary>
@@ -148,15 +149,17 @@ namespace cortePrueba
                     cajeros = null;
 
                     // The first ten characters of FECHA_CORTE are taken as dd/MM/yyyy and split on
-                    // '/'. Text in another layout throws here, and the outer catch logs it as "Error de MYSQL".
+                    // '/'. Text in another layout throws here, and the outer catch logs it as
+                    // "Error de MYSQL".
                     string[] dIni = dGetPC.Rows[0]["FECHA_CORTE"].ToString().Substring(0, 10).Split(new Char[] { '/' });
                     DateTime dateIni = new DateTime(Int32.Parse(dIni[2]), Int32.Parse(dIni[1]), Int32.Parse(dIni[0]));
                     // Local queries compare FECHA against an MM/dd/yyyy literal, while the cloud
                     // row gets yyyy-MM-dd.
                     string fechabase = dateIni.ToString("MM/dd/yyyy");
                     string fechasubida = dateIni.ToString("yyyy-MM-dd");
-                    // With AutoReset off the timer is already stopped here, so no further tick fires
-                    // during the local reads and uploads. It is started again at the end of the handler.
+                    // With AutoReset off the timer is already stopped here, so no further tick
+                    // fires during the local reads and uploads. It is started again at the end of
+                    // the handler.
                     timer.Stop();
                     try
                     {
